@@ -43,7 +43,7 @@ public class Background : MonoBehaviour {
 		GameObject down;
 		// Day or night is read once at Start; the ground piece sits 4.09 (day) or 5.1 (night)
 		// below and 8 toward the camera.
-		if (Game.mode == DayOrNight.Day) {
+		if (Game.mode == Game.GameMode.day) {
 			GetComponent<Renderer> ().material = dayBg;
 			up.GetComponent<Renderer> ().material = dayUp;
 			down = (GameObject)Instantiate (downDay, transform.position + Vector3.down * (4.09f) 

@@ -22,7 +22,7 @@ public class Bonus : MonoBehaviour
 	void Update ()
 	{
 		// Spins 30 degrees per second about z, only while playing.
-		if (Game.gameState == GameState.Playing)
+		if (Game.gameState == Game.GameState.inGame)
 			transform.Rotate (Vector3.forward * Time.deltaTime * 30);
 	}
 

@@ -17,14 +17,14 @@ public class CameraController : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		if (Game.gameState == GameState.Playing) {
+		if (Game.gameState == Game.GameState.inGame) {
 			gameObject.transform.Translate(Vector3.right * cameraSpeed * Time.deltaTime);
 			float disX = mainCharacter.position.x - transform.position.x;
 			
 			// With the character 7+ units ahead, speed rises fast (factor 0.3 per frame), e.g. 1.5
 			// toward 6 gives 2.85. Otherwise it eases back to 1.5 by deltaTime.
 			if (disX >= 7) {
-				if (Game.level <= 1) {
+				if (Game.level <= Game.GameLevel.medium) {
 					speedLerpValue = 6;
 				}
 				else {

@@ -70,7 +70,7 @@ public class Game : MonoBehaviour
 
 	void Start()
 	{
-		bestScore = PlayerPrefs.GetInt("bestScore");
+		bestScore = PlayerPrefs.GetInt("best", 1);
 	}
 
 	void Update()

@@ -277,7 +277,7 @@ public class Rope : MonoBehaviour
 		// Moves 0.2 per frame. For example, going from 5 to 16 takes 55 frames.
 		ropeSegments[12].amplitude = Mathf.MoveTowards(ropeSegments[12].amplitude, amplitudeLerpValue, 0.2f);
 		
-		if(Mathf.Abs(ropeSegments[8].amplitude - amplitudeLerpValue) <= 0.01f)
+		if(Mathf.Abs(ropeSegments[12].amplitude - amplitudeLerpValue) <= 0.01f)
 		{
 			amplitudeLerpValue = ropeSegmentAmplitudes[8];
 		}
@@ -285,5 +285,11 @@ public class Rope : MonoBehaviour
 
 	private void LerpFreq()
 	{
+		ropeSegments[12].freq = Mathf.MoveTowards(ropeSegments[12].freq, freqLerpValue, 0.02f);
+
+		if(Mathf.Abs(ropeSegments[12].freq - freqLerpValue) <= 0.01f)
+		{
+			freqLerpValue = freq;
+		}
 	}
 }

@@ -21,6 +21,7 @@ public class RopeSegment : MonoBehaviour
 	
 	void Awake()
 	{
+		ropeImage = transform.FindChild("Rope Image");
 		ropeMaterial = transform.FindChild("Rope Image").GetComponent<Renderer>().material;
 		// setLength is static and shared by all segments. Each Awake sets it true, so every
 		// segment re-applies its length every frame.
