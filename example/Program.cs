@@ -57,7 +57,7 @@ public static class Host
 	public static string Do(string command)
 	{
 		string[] words = command.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
-		string argument = words.Length > 1 ? words[^1] : null;
+		string argument = words.Length > 1 ? string.Join(" ", words.Skip(1)) : null;
 		GameObject character = GameObject.Find("Character");
 		switch (words[0])
 		{

@@ -105,7 +105,7 @@ public static class Scenes
 		GameObject cameraObject = Make("Main Camera");
 		cameraObject.tag = "MainCamera";
 		cameraObject.transform.localPosition = new Vector3(0, 0, -10);
-		cameraObject.AddComponent<Camera>().orthographicSize = 9;
+		cameraObject.AddComponent<Camera>().orthographicSize = 12;
 		cameraObject.AddComponent<CameraController>();
 
 		Transform ropes = Make("Ropes").transform;

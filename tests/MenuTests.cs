@@ -58,7 +58,7 @@ public class MenuTests : Run
 	{
 		Do("call GUIController SettingsClicked");
 		Assert.True(Shown("Settings Panel"));
-		Do("slider Sound 2", "slider Mode 0", "call GUIController CloseSettingsPanel");
+		Do("slider Sound 2", "slider Mode 1", "slider Mode 0", "call GUIController CloseSettingsPanel");
 		Assert.False(Shown("Settings Panel"));
 		Assert.All(Object.FindObjectOfType<GUIController>().sounds, s => Assert.Equal(0.5f, s.volume));
 		Assert.Equal(0.5f, PlayerPrefs.GetFloat("soundLevel"));
