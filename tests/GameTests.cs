@@ -16,6 +16,17 @@ public class GameTests : Run
 		get { return Player.spriteRenderer.sprite.name; }
 	}
 
+	/// <summary>
+	/// Starts a run with the camera held still, until the first bonus is placed.
+	/// </summary>
+	private static Transform FirstBonus()
+	{
+		StartRun();
+		Get<CameraController>("Main Camera").enabled = false;
+		Do("wait 15.5");
+		return GameObject.Find("Bonus").transform;
+	}
+
 	[Fact]
 	public void G1_ARunSpawnsTheChosenCharacterWithTheStoredSoundAndMode()
 	{
@@ -135,10 +146,7 @@ public class GameTests : Run
 	[Fact]
 	public void G7_ABonusAppearsBeforeTheLastRopeSpinsAndCountsAtTheNextCatch()
 	{
-		StartRun();
-		Get<CameraController>("Main Camera").enabled = false;
-		Do("wait 15.5");
-		Transform bonus = GameObject.Find("Bonus").transform;
+		Transform bonus = FirstBonus();
 		Assert.Equal(UnityEngine.Object.FindObjectOfType<EnvironmentStuff>().lastRope.transform.position.x - 5, bonus.position.x, 3);
 		Quaternion turn = bonus.rotation;
 		Do("tap", "bonus");
@@ -153,10 +161,7 @@ public class GameTests : Run
 	[Fact]
 	public void ABonusOutOfViewGoesASecondLater()
 	{
-		StartRun();
-		Get<CameraController>("Main Camera").enabled = false;
-		Do("wait 15.5");
-		Transform bonus = GameObject.Find("Bonus").transform;
+		Transform bonus = FirstBonus();
 		Camera.position = bonus.position;
 		Do("wait 0");
 		Camera.position = Vector3.zero;
@@ -344,9 +349,8 @@ public class GameTests : Run
 	[Fact]
 	public void ABonusBeforeAFallAddsNothing()
 	{
-		StartRun();
-		Get<CameraController>("Main Camera").enabled = false;
-		Do("wait 15.5", "tap", "bonus", "ground");
+		FirstBonus();
+		Do("tap", "bonus", "ground");
 		Assert.Equal(0, PlayerPrefs.GetInt("bonus"));
 		Assert.Equal("0", Get<Text>("Bonus Number Game Over").text);
 	}

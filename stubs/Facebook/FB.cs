@@ -3,7 +3,6 @@
 // written to the player log.
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using System.Text.Json.Nodes;
 using UnityEngine;
 

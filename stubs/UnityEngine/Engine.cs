@@ -184,13 +184,7 @@ namespace UnityEngine
 
 		private static void Kill(Object target)
 		{
-			GameObject g = target as GameObject;
-			if (g == null)
-			{
-				target.destroyed = true;
-				((Component)target).gameObject.components.Remove((Component)target);
-				return;
-			}
+			GameObject g = (GameObject)target;
 			g.transform.parentTransform?.children.Remove(g.transform);
 			foreach (GameObject part in g.Tree().ToList())
 			{

@@ -69,11 +69,6 @@ namespace UnityEngine
 			return new Vector3(v.x * d, v.y * d, v.z * d);
 		}
 
-		public static Vector3 operator *(float d, Vector3 v)
-		{
-			return v * d;
-		}
-
 		public static Vector3 operator /(Vector3 v, float d)
 		{
 			return new Vector3(v.x / d, v.y / d, v.z / d);

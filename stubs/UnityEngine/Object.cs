@@ -209,11 +209,6 @@ namespace UnityEngine
 			set { SetParent(value); }
 		}
 
-		public Transform root
-		{
-			get { return parent == null ? this : parent.root; }
-		}
-
 		// Keeps the world position and rotation, as Unity does.
 		public void SetParent(Transform newParent)
 		{
