@@ -149,6 +149,8 @@ public static class Host
 				Rigidbody2D body = character.GetComponent<Rigidbody2D>();
 				state += " | character " + character.transform.position + " velocity " + body.velocity + " kinematic " + body.isKinematic
 					+ " sprite " + character.GetComponent<Character>().spriteRenderer.sprite;
+				RopeSegment lowest = character.GetComponent<Character>().attachedRope.ropeSegments[12];
+				state += string.Format(CultureInfo.InvariantCulture, "\nheld rope {0}: lowest segment swings {1:0.0} degrees at {2:0.00}", lowest.rope.name, lowest.amplitude, lowest.freq);
 			}
 			state += "\nropes x " + string.Join(" ", GameObject.FindGameObjectsWithTag("rope").Select(r => r.transform.position.x.ToString("0.0", CultureInfo.InvariantCulture)));
 		}
