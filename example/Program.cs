@@ -158,7 +158,7 @@ public static class Host
 		{
 			state += " | bonus " + Shown("Bonus");
 		}
-		state += " | Play Games " + Shown("GP Sign In") + " | Facebook " + Shown("FB Sign In");
+		state += "\nsign-in labels: Play Games " + Shown("GP Sign In") + " | Facebook " + Shown("FB Sign In");
 		state += "\npanels " + string.Join(", ", Engine.objects.Where(g => g.name.EndsWith("Panel") && g.activeInHierarchy).Select(g => g.name));
 		string[] stored = File.Exists(PlayerPrefs.Path) ? File.ReadAllLines(PlayerPrefs.Path) : new string[0];
 		return state + "\nstored " + string.Join(", ", stored.Select(l => l.Replace('\t', '=')));
