@@ -16,7 +16,7 @@ public class AdHelper : MonoBehaviour {
 		Debug.Log ("in RequestInterstitial");
 		string adUnitId = string.Empty;
 			adUnitId = "YOUR_AD_UNIT_ID";
-		// One InterstitialAd instance is created and then reused by later requests.
+		// One InterstitialAd instance is created and then reused by later requests until it is closed.
 		if (interstitial == null) {
 			interstitial = new InterstitialAd(adUnitId);
 		}
@@ -27,7 +27,8 @@ public class AdHelper : MonoBehaviour {
 		// Load the interstitial with the request.
 		if (interstitial != null) {
 			interstitial.LoadAd(request);
-			// Each call adds another AdClosed subscription.
+			// Removed first, so each call leaves one AdClosed subscription.
+			interstitial.AdClosed -= HandleAdClosed;
 			interstitial.AdClosed += HandleAdClosed;
 		}
 	}
@@ -37,6 +38,7 @@ public class AdHelper : MonoBehaviour {
 		if (interstitial != null) {
 			Debug.Log("interstitial closed");
 			interstitial.Destroy();
+			interstitial = null;
 		}
 	}
 }

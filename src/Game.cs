@@ -141,12 +141,15 @@ public class Game : MonoBehaviour
 
 	public void RestartClicked()
 	{
-		// The one-second delay lets the click sound play before the scene changes.
+		// The one-second delay lets the click sound play before the scene changes. Invoke waits in
+		// scaled time, so a pause is lifted first.
+		Time.timeScale = 1;
 		Invoke("Restart", 1f);
 		GetComponent<AudioSource>().Play();
 	}
 	public void MainMenuClicked()
 	{
+		Time.timeScale = 1;
 		Invoke("GoHome", 1f);
 		GetComponent<AudioSource>().Play();
 	}

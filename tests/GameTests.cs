@@ -271,6 +271,10 @@ public class GameTests : Run
 		Do("tap", "ground", "call Game RestartClicked", "wait 1.1", "tap", "ground");
 		Assert.Equal(1, Logged("interstitial ad"));
 		Assert.Equal(3, Logged("in RequestInterstitial"));
+		// A closed ad is not reused: the next one loads and shows.
+		Do("call Game RestartClicked", "wait 1.1", "tap", "ground", "call Game RestartClicked", "wait 1.1", "tap", "ground");
+		Assert.Equal(2, Logged("interstitial ad"));
+		Assert.Equal(2, Logged("interstitial closed"));
 	}
 
 	[Fact]
@@ -298,7 +302,9 @@ public class GameTests : Run
 		Assert.Equal(Game.GameState.inGame, Game.gameState);
 		Assert.Equal("0", Score);
 		Assert.True(Player.isAttached);
-		Do("call Game MainMenuClicked", "wait 1.1");
+		Do("call Game OnPauseClicked", "call Game RestartClicked", "wait 1.1");
+		Assert.Equal(Game.GameState.inGame, Game.gameState);
+		Do("call Game OnPauseClicked", "call Game MainMenuClicked", "wait 1.1");
 		Assert.Equal("Menu", Application.loadedLevelName);
 		Assert.True(Shown("Main Menu Panel"));
 	}

@@ -1,5 +1,6 @@
 // Stand-in for the Google Mobile Ads plugin (an ad service, not rebuilt): an interstitial loads at
-// once, and showing it writes it to the player log and closes it as a user would.
+// once, and showing it writes it to the player log and closes it as a user would. A destroyed
+// one loads no more.
 using System;
 using UnityEngine;
 
@@ -22,7 +23,7 @@ namespace GoogleMobileAds.Api
 	{
 		public event EventHandler<EventArgs> AdClosed;
 		private string adUnitId;
-		private bool loaded;
+		private bool loaded, destroyed;
 
 		public InterstitialAd(string adUnitId)
 		{
@@ -31,7 +32,7 @@ namespace GoogleMobileAds.Api
 
 		public void LoadAd(AdRequest request)
 		{
-			loaded = true;
+			loaded = !destroyed;
 		}
 
 		public bool IsLoaded()
@@ -51,6 +52,7 @@ namespace GoogleMobileAds.Api
 		public void Destroy()
 		{
 			loaded = false;
+			destroyed = true;
 		}
 	}
 }
