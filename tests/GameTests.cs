@@ -28,7 +28,7 @@ public class GameTests : Run
 	}
 
 	[Fact]
-	public void G1_ARunSpawnsTheChosenCharacterWithTheStoredSoundAndMode()
+	public void ARunSpawnsTheChosenCharacterWithTheStoredSoundAndMode()
 	{
 		PlayerPrefs.SetInt("bonus", 100);
 		Do("slider Sound 2", "slider Mode 0", "call CharacterKeeper SelectCharacter w1");
@@ -43,7 +43,7 @@ public class GameTests : Run
 	}
 
 	[Fact]
-	public void G2_TheLevelRisesWithPlayTimeAndMovedRopesFollowIt()
+	public void TheLevelRisesWithPlayTimeAndMovedRopesFollowIt()
 	{
 		StartRun();
 		Rope rope = Get<Rope>("Rope 1");
@@ -62,7 +62,7 @@ public class GameTests : Run
 	}
 
 	[Fact]
-	public void G3_RopesHangSwingAndSwingHarderWhileTouched()
+	public void RopesHangSwingAndSwingHarderWhileTouched()
 	{
 		Do("slider Mode 0");
 		StartRun();
@@ -96,7 +96,7 @@ public class GameTests : Run
 	}
 
 	[Fact]
-	public void G4_ARopeLeftBehindMovesPastTheLastRope()
+	public void ARopeLeftBehindMovesPastTheLastRope()
 	{
 		StartRun();
 		Rope rope = Get<Rope>("Rope");
@@ -108,7 +108,7 @@ public class GameTests : Run
 	}
 
 	[Fact]
-	public void G5_ReleasingATouchJumpsUnlessItIsOverTheUI()
+	public void ReleasingATouchJumpsUnlessItIsOverTheUI()
 	{
 		StartRun();
 		Do("tap ui");
@@ -123,7 +123,7 @@ public class GameTests : Run
 	}
 
 	[Fact]
-	public void G6_CatchingANewRopeScoresHoldsItsEndAndGrowsTheScoreForANewBest()
+	public void CatchingANewRopeScoresHoldsItsEndAndGrowsTheScoreForANewBest()
 	{
 		StartRun();
 		Do("tap", "catch");
@@ -144,7 +144,7 @@ public class GameTests : Run
 	}
 
 	[Fact]
-	public void G7_ABonusAppearsBeforeTheLastRopeSpinsAndCountsAtTheNextCatch()
+	public void ABonusAppearsBeforeTheLastRopeSpinsAndCountsAtTheNextCatch()
 	{
 		Transform bonus = FirstBonus();
 		Assert.Equal(UnityEngine.Object.FindObjectOfType<EnvironmentStuff>().lastRope.transform.position.x - 5, bonus.position.x, 3);
@@ -172,7 +172,7 @@ public class GameTests : Run
 	}
 
 	[Fact]
-	public void G8_BouncingOnARopeMakesItsLowerSegmentsSolid()
+	public void BouncingOnARopeMakesItsLowerSegmentsSolid()
 	{
 		StartRun();
 		Do("tap", "bounce");
@@ -185,7 +185,7 @@ public class GameTests : Run
 	}
 
 	[Fact]
-	public void G9_LandingEndsTheRunAndTheBodyFreezesAfterASecondOnTheGround()
+	public void LandingEndsTheRunAndTheBodyFreezesAfterASecondOnTheGround()
 	{
 		StartRun();
 		Do("tap", "ground");
@@ -200,7 +200,7 @@ public class GameTests : Run
 	}
 
 	[Fact]
-	public void G10_GameOverShowsTheScoreAndOnlyANewBestIsShownAndStored()
+	public void GameOverShowsTheScoreAndOnlyANewBestIsShownAndStored()
 	{
 		StartRun();
 		Do("tap", "catch", "wait 1.5", "tap", "catch", "tap", "ground");
@@ -219,7 +219,7 @@ public class GameTests : Run
 	}
 
 	[Fact]
-	public void G11_ACharacterLeftBehindEndsTheRunAndIsRemoved()
+	public void ACharacterLeftBehindEndsTheRunAndIsRemoved()
 	{
 		StartRun();
 		Do("tap", "wait 18");
@@ -229,7 +229,7 @@ public class GameTests : Run
 	}
 
 	[Fact]
-	public void G12_TheCameraMovesOnAndSpeedsUpByLevelWhenTheCharacterIsAhead()
+	public void TheCameraMovesOnAndSpeedsUpByLevelWhenTheCharacterIsAhead()
 	{
 		StartRun();
 		CameraController camera = Get<CameraController>("Main Camera");
@@ -250,7 +250,7 @@ public class GameTests : Run
 	}
 
 	[Fact]
-	public void G13_TheBackgroundFollowsTheModeAndATileOutOfViewMovesBehindTheLast()
+	public void TheBackgroundFollowsTheModeAndATileOutOfViewMovesBehindTheLast()
 	{
 		Do("slider Mode 1");
 		StartRun();
@@ -265,7 +265,7 @@ public class GameTests : Run
 	}
 
 	[Fact]
-	public void G14_EverySecondGameOverShowsALoadedInterstitial()
+	public void EverySecondGameOverShowsALoadedInterstitial()
 	{
 		StartRun();
 		Do("tap", "ground", "call Game RestartClicked", "wait 1.1", "tap", "ground");
@@ -278,7 +278,7 @@ public class GameTests : Run
 	}
 
 	[Fact]
-	public void G15_PauseStopsTheRunAndASecondClickResumesIt()
+	public void PauseStopsTheRunAndASecondClickResumesIt()
 	{
 		StartRun();
 		Do("call Game OnPauseClicked");
@@ -293,7 +293,7 @@ public class GameTests : Run
 	}
 
 	[Fact]
-	public void G16_RestartPlaysAgainAndMainMenuGoesBack()
+	public void RestartPlaysAgainAndMainMenuGoesBack()
 	{
 		StartRun();
 		Do("tap", "catch", "ground", "call Game RestartClicked", "wait 0.9");
@@ -310,7 +310,7 @@ public class GameTests : Run
 	}
 
 	[Fact]
-	public void G17_SharingLogsInFirstThenPostsTheScore()
+	public void SharingLogsInFirstThenPostsTheScore()
 	{
 		StartRun();
 		Do("tap", "catch", "ground", "call Game FBShareClicked");
@@ -322,7 +322,7 @@ public class GameTests : Run
 	}
 
 	[Fact]
-	public void G18_ARopeControllerRearmsItsCollidersTwelveToThirteenUnitsBehindTheCamera()
+	public void ARopeControllerRearmsItsCollidersTwelveToThirteenUnitsBehindTheCamera()
 	{
 		StartRun();
 		Transform rope = GameObject.Find("Rope 1").transform;

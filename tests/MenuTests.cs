@@ -10,7 +10,7 @@ public class MenuTests : Run
 	}
 
 	[Fact]
-	public void M1_BuyingACharacterPaysItsPriceAndDimsTheOthers()
+	public void BuyingACharacterPaysItsPriceAndDimsTheOthers()
 	{
 		PlayerPrefs.SetInt("bonus", 150);
 		Do("call CharacterKeeper SelectCharacter w1");
@@ -25,7 +25,7 @@ public class MenuTests : Run
 	}
 
 	[Fact]
-	public void M1_AnUnlockedCharacterIsFreeAndTooLittleBonusChangesNothing()
+	public void AnUnlockedCharacterIsFreeAndTooLittleBonusChangesNothing()
 	{
 		PlayerPrefs.SetInt("bonus", 150);
 		Do("call CharacterKeeper SelectCharacter w1", "call CharacterKeeper SelectCharacter w4", "call CharacterKeeper SelectCharacter w1");
@@ -38,7 +38,7 @@ public class MenuTests : Run
 	}
 
 	[Fact]
-	public void M2_StartWarnsUntilACharacterIsChosenThenLoadsTheGame()
+	public void StartWarnsUntilACharacterIsChosenThenLoadsTheGame()
 	{
 		Do("call CharacterKeeper StartGame", "wait 1.1");
 		Assert.True(Shown("Warning Panel"));
@@ -54,7 +54,7 @@ public class MenuTests : Run
 	}
 
 	[Fact]
-	public void M3_SettingsSetTheVolumeAndModeAndKeepThem()
+	public void SettingsSetTheVolumeAndModeAndKeepThem()
 	{
 		Do("call GUIController SettingsClicked");
 		Assert.True(Shown("Settings Panel"));
@@ -70,7 +70,7 @@ public class MenuTests : Run
 	}
 
 	[Fact]
-	public void M4_SocialPanelShowsTheStoredFacebookState()
+	public void SocialPanelShowsTheStoredFacebookState()
 	{
 		Do("call GUIController SocialClicked");
 		Assert.True(Shown("Social Panel"));
@@ -83,7 +83,7 @@ public class MenuTests : Run
 	}
 
 	[Fact]
-	public void M5_PlayGamesSignsInAtStartAndTheButtonToggles()
+	public void PlayGamesSignsInAtStartAndTheButtonToggles()
 	{
 		Assert.True(Social.localUser.authenticated);
 		Assert.Equal("Sign out", Get<Text>("GP Sign In").text);
@@ -96,7 +96,7 @@ public class MenuTests : Run
 	}
 
 	[Fact]
-	public void M6_ScoresReachTheLeaderboardOnlyWhileSignedIn()
+	public void ScoresReachTheLeaderboardOnlyWhileSignedIn()
 	{
 		Do("call SocialHelper SendScoreToLeaderboard 5 top", "call GUIController LeaderboardsClicked");
 		Assert.Equal(1, Logged("score sent to top"));
@@ -107,7 +107,7 @@ public class MenuTests : Run
 	}
 
 	[Fact]
-	public void M7_FacebookSignInFetchesTheProfileAndSignOutClearsIt()
+	public void FacebookSignInFetchesTheProfileAndSignOutClearsIt()
 	{
 		Do("call GUIController FBSignIn");
 		Assert.True(FB.IsLoggedIn);
@@ -122,7 +122,7 @@ public class MenuTests : Run
 	}
 
 	[Fact]
-	public void M8_TheBonusTotalIsShown()
+	public void TheBonusTotalIsShown()
 	{
 		PlayerPrefs.SetInt("bonus", 7);
 		Do("wait 0");
@@ -130,7 +130,7 @@ public class MenuTests : Run
 	}
 
 	[Fact]
-	public void M9_TheBackKeyQuits()
+	public void TheBackKeyQuits()
 	{
 		Do("escape");
 		Assert.True(Engine.quit);

@@ -4,7 +4,7 @@ using Xunit;
 public class StoreTests
 {
 	[Fact]
-	public void L1_GetCreatesAValueOncePerKey()
+	public void GetCreatesAValueOncePerKey()
 	{
 		int created = 0;
 		ThreadSafeStore<string, object> store = new ThreadSafeStore<string, object>(key => { created++; return new object(); });
