@@ -22,8 +22,6 @@ public class CharacterKeeper : MonoBehaviour
 		
 		Button[] _c = characterButtonsParent.GetComponentsInChildren<Button>();
 		
-		float _chosen = PlayerPrefs.GetFloat ("chosen", 1);
-		
 		for(int i = 0; i < _c.Length; i++)
 		{
 			characterButtons.Add(_c[i]);

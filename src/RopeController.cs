@@ -20,8 +20,6 @@ public class RopeController : MonoBehaviour
 	void Awake()
 	{
 		obstacleCollider = transform.FindChild("Obstacle").GetComponent<Collider>();
-
-		Vector3 temp = obstacleCollider.transform.position;
 	}
 
 	void Start()
@@ -53,8 +51,6 @@ public class RopeController : MonoBehaviour
 		// Colliders are re-armed only when no "Jumper" child hangs on the jump point.
 		if(jumpPointCollider.transform.FindChild("Jumper") == null)
 		{
-			Vector3 temp = obstacleCollider.transform.position;
-			
 			DoColliderJobs();
 		}
 	}
