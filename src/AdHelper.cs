@@ -14,8 +14,7 @@ public class AdHelper : MonoBehaviour {
 
 	public void RequestInterstitial() {
 		Debug.Log ("in RequestInterstitial");
-		string adUnitId = string.Empty;
-			adUnitId = "YOUR_AD_UNIT_ID";
+		string adUnitId = "YOUR_AD_UNIT_ID";
 		// One InterstitialAd instance is created and then reused by later requests until it is closed.
 		if (interstitial == null) {
 			interstitial = new InterstitialAd(adUnitId);

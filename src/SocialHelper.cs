@@ -150,11 +150,9 @@ public class SocialHelper : MonoBehaviour{
 
 			var N = JSON.Parse(response.Text);
 
-			meId = (string)N["id"];
+			meId = N["id"];
 			
-			meName = (string)N["name"];
-			
-			string avatarUrl = (string)N["picture"]["data"]["url"];
+			meName = N["name"];
 			
 			Debug.Log("USERID :" + meId);
 			
@@ -171,8 +169,7 @@ public class SocialHelper : MonoBehaviour{
 		}
 		else
 		{
-			string playerMessage = string.Empty;
-			playerMessage = "https://play.google.com/store/apps/details?id=com.sybebex.JumperGame";
+			string playerMessage = "https://play.google.com/store/apps/details?id=com.sybebex.JumperGame";
 
 			Dictionary<string, string[]> dict = new Dictionary<string, string[]>();
 			
