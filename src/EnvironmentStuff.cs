@@ -9,8 +9,8 @@ public class EnvironmentStuff : MonoBehaviour {
 	public static float ropeTransferDistance;
 
 	/// <summary>
-	/// Starting at -9 lets the first bonus appear 18 seconds in, since the check at 5 seconds fails
-	/// and later checks come every 8 to 10 seconds.
+	/// Starting at -9 lets the first bonus appear at the second check, 13 to 15 seconds in: the
+	/// check at 5 seconds fails, and later checks come every 8 to 10 seconds.
 	/// </summary>
 	private float lastBonusTime = -9;
 
